@@ -1,6 +1,7 @@
 using AlibabaCloud.SDK.Ecd20200930.Models;
 using AlibabaCloud.TeaUtil;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,7 +175,7 @@ namespace NetDll
                 // The JSON maps each model type's full name to a property-name/value map; for
                 // example {"X":{"A":1}} creates an X and sets A to 1.
                 var paramDic = JsonConvert.DeserializeObject <Dictionary<string, Dictionary<string,object>>>(param);
-                Assembly asm = Assembly.LoadWithPartialName("AlibabaCloud.SDK.Ecd20200930.Models");
+                Assembly asm = Assembly.LoadWithPartialName("AlibabaCloud.SDK.Ecd20200930");
                 var myTypes= asm.GetTypes();
                 foreach (var p in paramDic.Keys)
                 {
@@ -196,10 +197,8 @@ namespace NetDll
                     {
                         var ppvalue=paramDic[p][pp];
                         Console.WriteLine(String.Format("{0}:{1}", pp, ppvalue));
-                        // Values arrive as JSON types, so a property whose type differs from the
-                        // deserialized value (e.g. an Int32 receiving a long) makes SetValue
-                        // throw, which ends up as the error text.
-                        asmType.GetProperty(pp).SetValue(perObj, ppvalue);
+                        var property = asmType.GetProperty(pp);
+                        property.SetValue(perObj, JToken.FromObject(ppvalue).ToObject(property.PropertyType));
                     }
                     paramList.Add(perObj);
                 }
