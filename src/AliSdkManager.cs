@@ -198,26 +198,25 @@ namespace NetDll
                         var ppvalue=paramDic[p][pp];
                         Console.WriteLine(String.Format("{0}:{1}", pp, ppvalue));
                         var property = asmType.GetProperty(pp);
-                        property.SetValue(perObj, JToken.FromObject(ppvalue).ToObject(property.PropertyType));
+                        property.SetValue(perObj, ppvalue == null ? null : JToken.FromObject(ppvalue).ToObject(property.PropertyType));
                     }
                     paramList.Add(perObj);
                 }
                 // The action name must match a public Client method exactly, and the arguments are
                 // passed in the order of the JSON keys, so that order must match the method's
                 // parameter order.
-                var response = myType.GetMethod(action).Invoke(client, paramList.ToArray());
+                var response = myType.GetMethod(action).Invoke(client, BindingFlags.DoNotWrapExceptions, null, paramList.ToArray(), null);
                 return JsonConvert.SerializeObject(response);
             }
             catch (Tea.TeaException error)
             {
-                // Only the stack trace is returned here, without the message.
-                return error.StackTrace;
+                return error.Message + error.StackTrace;
             }
             catch (System.Exception _error)
             {
                 var error = new Tea.TeaException(new Dictionary<string, object>
                 {
-                    { "message", _error.StackTrace }
+                    { "message", _error.Message + _error.StackTrace }
                 });
                 return error.Message;
                

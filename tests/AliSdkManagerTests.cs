@@ -72,15 +72,18 @@ namespace NetDll.Tests
         {
             UploadThree();
             var result = JObject.Parse(AliSdkManager.DoAction("DescribePeripheralDriversWithOptions",
-                "{\"AlibabaCloud.SDK.Ecd20200930.Models.DescribePeripheralDriversRequest\":{\"Brand\":\"epson\",\"PageSize\":1,\"PageNumber\":2},\"AlibabaCloud.TeaUtil.Models.RuntimeOptions\":{}}"));
+                "{\"AlibabaCloud.SDK.Ecd20200930.Models.DescribePeripheralDriversRequest\":{\"Brand\":\"epson\",\"Filter\":null,\"PageSize\":1,\"PageNumber\":2},\"AlibabaCloud.TeaUtil.Models.RuntimeOptions\":{}}"));
             Assert.Equal(2, (int)result["Body"]["Count"]);
             Assert.Equal("epson-ds530", (string)Assert.Single(result["Body"]["DriverInfos"])["Name"]);
         }
 
         [Fact]
-        public void DoActionWithUnknownActionReturnsErrorText()
+        public void DoActionErrorsReturnTheirMessage()
         {
             Assert.Contains("AliSdkManager.DoAction", AliSdkManager.DoAction("NoSuchAction", "{}"));
+            Assert.Contains("NoSuch.Model", AliSdkManager.DoAction("NoSuchAction", "{\"NoSuch.Model\":{}}"));
+            Assert.StartsWith("MissingParameter: DeviceType", AliSdkManager.DoAction("UploadPeripheralDriverWithOptions",
+                "{\"AlibabaCloud.SDK.Ecd20200930.Models.UploadPeripheralDriverRequest\":{\"Brand\":\"epson\"},\"AlibabaCloud.TeaUtil.Models.RuntimeOptions\":{}}"));
         }
     }
 }
