@@ -176,7 +176,6 @@ namespace NetDll
                 // example {"X":{"A":1}} creates an X and sets A to 1.
                 var paramDic = JsonConvert.DeserializeObject <Dictionary<string, Dictionary<string,object>>>(param);
                 Assembly asm = Assembly.LoadWithPartialName("AlibabaCloud.SDK.Ecd20200930");
-                var myTypes= asm.GetTypes();
                 foreach (var p in paramDic.Keys)
                 {
                     // Any key containing the RuntimeOptions type name adds a fresh default
@@ -187,7 +186,6 @@ namespace NetDll
                         continue;
                     }
                     Console.WriteLine(String.Format("{0}:{1}", p, paramDic[p]));
-                    var assPar = new object[] { };
                     //反射拿到类型          
                     var asmType = asm.GetType(p, true);
                     Console.WriteLine(asmType);
