@@ -170,40 +170,40 @@ namespace NetDll
             {
                 var paramList = new List<object>();
                 //反射执行client
-                Type myType = typeof(AlibabaCloud.SDK.Ecd20200930.Client);
-                Console.WriteLine(myType);
+                Type clientType = typeof(AlibabaCloud.SDK.Ecd20200930.Client);
+                Console.WriteLine(clientType);
                 // The JSON maps each model type's full name to a property-name/value map; for
                 // example {"X":{"A":1}} creates an X and sets A to 1.
                 var paramDic = JsonConvert.DeserializeObject <Dictionary<string, Dictionary<string,object>>>(param);
                 Assembly asm = Assembly.LoadWithPartialName("AlibabaCloud.SDK.Ecd20200930");
-                foreach (var p in paramDic.Keys)
+                foreach (var typeName in paramDic.Keys)
                 {
                     // Any key containing the RuntimeOptions type name adds a fresh default
                     // RuntimeOptions, ignoring the values given for it.
-                    if (p.Contains("AlibabaCloud.TeaUtil.Models.RuntimeOptions")) {
+                    if (typeName.Contains("AlibabaCloud.TeaUtil.Models.RuntimeOptions")) {
                         AlibabaCloud.TeaUtil.Models.RuntimeOptions runtimeOptions = new AlibabaCloud.TeaUtil.Models.RuntimeOptions();
                         paramList.Add(runtimeOptions);
                         continue;
                     }
-                    Console.WriteLine(String.Format("{0}:{1}", p, paramDic[p]));
+                    Console.WriteLine(String.Format("{0}:{1}", typeName, paramDic[typeName]));
                     //反射拿到类型          
-                    var asmType = asm.GetType(p, true);
+                    var asmType = asm.GetType(typeName, true);
                     Console.WriteLine(asmType);
                     //实例化对象
-                    var perObj = Activator.CreateInstance(asmType);
-                    foreach (var pp in paramDic[p].Keys)
+                    var model = Activator.CreateInstance(asmType);
+                    foreach (var propertyName in paramDic[typeName].Keys)
                     {
-                        var ppvalue=paramDic[p][pp];
-                        Console.WriteLine(String.Format("{0}:{1}", pp, ppvalue));
-                        var property = asmType.GetProperty(pp);
-                        property.SetValue(perObj, ppvalue == null ? null : JToken.FromObject(ppvalue).ToObject(property.PropertyType));
+                        var value=paramDic[typeName][propertyName];
+                        Console.WriteLine(String.Format("{0}:{1}", propertyName, value));
+                        var property = asmType.GetProperty(propertyName);
+                        property.SetValue(model, value == null ? null : JToken.FromObject(value).ToObject(property.PropertyType));
                     }
-                    paramList.Add(perObj);
+                    paramList.Add(model);
                 }
                 // The action name must match a public Client method exactly, and the arguments are
                 // passed in the order of the JSON keys, so that order must match the method's
                 // parameter order.
-                var response = myType.GetMethod(action).Invoke(client, BindingFlags.DoNotWrapExceptions, null, paramList.ToArray(), null);
+                var response = clientType.GetMethod(action).Invoke(client, BindingFlags.DoNotWrapExceptions, null, paramList.ToArray(), null);
                 return JsonConvert.SerializeObject(response);
             }
             catch (Tea.TeaException error)
